@@ -146,7 +146,7 @@ namespace ZenbeFen.Communication.Hart
 		public override string AddSchemata(ref System.Xml.Schema.XmlSchemaCollection schemaCollection)
 		{
 			// The schema file is expected in DataPath under this fixed name.
-			schemaCollection.Add( "FDTHARTCommunicationSchema", base.DataPath + "\\FDTHARTCommunicationSchema.xml");
+			schemaCollection.Add( "FDTHARTCommunicationSchema", System.IO.Path.Combine(base.DataPath, "FDTHARTCommunicationSchema.xml"));
 			return null;
 		}
 	}
