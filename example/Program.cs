@@ -36,9 +36,10 @@ namespace ZenbeFen.Communication.Hart.Example
 		private static void Run(string strConnectRequestFile, string strParametersFile)
 		{
 			// connect request to connection info and connect response
+			string strConnectRequest = File.ReadAllText(strConnectRequestFile);
 			CWHartChannelXmlConverter converter = new CWHartChannelXmlConverter();
 			CWHartChannelConnectInfo connectInfo = (CWHartChannelConnectInfo)converter.ConvertConnectRequest(null, "1",
-																	converter.ProtocolId, File.ReadAllText(strConnectRequestFile));
+																	converter.ProtocolId, strConnectRequest);
 			byte[] longAddress = connectInfo.LongAddress;
 			Console.WriteLine("ShortAddress: " + connectInfo.ShortAddress + ", LongAddress: " + FormatBytes(longAddress)
 							  + ", Tag: " + connectInfo.Tag + ", PreambleCount: " + connectInfo.PreambleCount);
@@ -48,9 +49,9 @@ namespace ZenbeFen.Communication.Hart.Example
 			CWHartCommConnectInfo commConnectInfo;
 			if(longAddress != null)
 				commConnectInfo = new CWHartCommConnectInfo(connectInfo.ShortAddress, longAddress[0], longAddress[1], longAddress[2],
-															longAddress[3], longAddress[4], File.ReadAllText(strConnectRequestFile), "1");
+															longAddress[3], longAddress[4], strConnectRequest, "1");
 			else
-				commConnectInfo = new CWHartCommConnectInfo(connectInfo.ShortAddress, File.ReadAllText(strConnectRequestFile), "1");
+				commConnectInfo = new CWHartCommConnectInfo(connectInfo.ShortAddress, strConnectRequest, "1");
 			Console.WriteLine("CommConnectInfo LongAddress: " + FormatBytes(commConnectInfo.LongAddress)
 							  + ", LongFrameRequired: " + commConnectInfo.LongFrameRequired);
 
