@@ -178,7 +178,7 @@ namespace ZenbeFen.Communication.Hart
 			set { _networkId = value; }
 		}
 
-		public AddressingMode AddressingModex
+		public AddressingMode CurrentAddressingMode
 		{
 			get { return(_addressingMode); }
 		}

@@ -64,7 +64,7 @@ namespace ZenbeFen.Communication.Hart.Tests
 			Assert.Equal("4", connectInfo.IpVersion);
 			Assert.Equal(5094u, connectInfo.Port);
 			Assert.Equal(2, connectInfo.NetworkId);
-			Assert.Equal(CWHartChannelConnectInfo.AddressingMode.longTag, connectInfo.AddressingModex);
+			Assert.Equal(CWHartChannelConnectInfo.AddressingMode.longTag, connectInfo.CurrentAddressingMode);
 			Assert.False(connectInfo.PrimaryMaster);
 			Assert.Equal(new byte[] { 1, 2, 3, 4, 5 }, connectInfo.LongAddress);
 		}
