@@ -44,7 +44,7 @@ namespace ZenbeFen.Communication.Hart
 		{
 			return(null);
 		}
-		public override BaseDisconnectInfo ConvertDisconnectRequest (String strTransactionRequest)
+		public override BaseDisconnectInfo ConvertDisconnectRequest (String strDisconnectRequest)
 		{
 			return(null);
 		}
@@ -62,7 +62,7 @@ namespace ZenbeFen.Communication.Hart
 
 			return(communicationReference);
 		}
-		public override String GetCommRefInTransactionRequest (String strDisconnect){return(null);}
+		public override String GetCommRefInTransactionRequest (String strTransactionRequest){return(null);}
 		public override string GetCommRefInAbort(string strXMLAbortDoc)
 		{
 			string	communicationReference = "";

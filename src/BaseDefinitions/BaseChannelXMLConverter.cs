@@ -25,9 +25,9 @@ namespace ZenbeFen.BaseDefinitions
 		public abstract BaseChannelConnectInfo ConvertConnectRequest(IFdtCommunicationEvents callback, String invokeId,
 																	 String protocolId, String strConnectRequest);
 		public abstract BaseTransactionInfo ConvertTransactionRequest(String strTransactionRequest);
-		public abstract BaseDisconnectInfo ConvertDisconnectRequest(String strTransactionRequest);
+		public abstract BaseDisconnectInfo ConvertDisconnectRequest(String strDisconnectRequest);
 		public abstract string GetCommRefInDisconnectRequest(string strXMLDisconnectDoc);
-		public abstract String GetCommRefInTransactionRequest(String strDisconnect);
+		public abstract String GetCommRefInTransactionRequest(String strTransactionRequest);
 		public abstract string GetCommRefInAbort(string strXMLAbortDoc);
 		public abstract String ConvertConnectResponse(BaseChannelConnectInfo connectInfo, bool bSuccess);
 		public abstract String ConvertTransactionResponse(BaseTransactionInfo transactionInfo);
