@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Xml;
 using Jigfdt.Fdt100;
 
@@ -208,10 +207,8 @@ namespace ZenbeFen.Communication.Hart
 				connectRequestElem = fdtElem;
 				if (fdtElem != null)
 				{
-					IEnumerator children = fdtElem.ChildNodes.GetEnumerator();
-					while (children.MoveNext())
+					foreach (XmlNode child in fdtElem.ChildNodes)
 					{
-						XmlNode child = (XmlNode)children.Current;
 						if (child.LocalName == "ConnectRequest")
 						{
 							connectRequestElem = child as XmlElement;
@@ -238,8 +235,7 @@ namespace ZenbeFen.Communication.Hart
 					XmlAttribute shortAddressAttribute = connectRequestElem.Attributes["shortAddress"];
 					if(shortAddressAttribute != null)
 					{
-						xmlNode = shortAddressAttribute;
-						_shortAddress = Convert.ToByte(xmlNode.InnerText);
+						_shortAddress = Convert.ToByte(shortAddressAttribute.InnerText);
 					}
 				}
 
@@ -254,74 +250,64 @@ namespace ZenbeFen.Communication.Hart
 					XmlAttribute tagAttribute = connectRequestElem.Attributes["longTag"];
 					if(tagAttribute != null)
 					{
-						xmlNode = tagAttribute;
-						_tag = xmlNode.InnerText;
+						_tag = tagAttribute.InnerText;
 					}
 				}
 
 				XmlAttribute shortTagAttribute = connectRequestElem.Attributes["shortTag"];
 				if(shortTagAttribute != null)
 				{
-					xmlNode = shortTagAttribute;
-					_shortTag = xmlNode.InnerText;
+					_shortTag = shortTagAttribute.InnerText;
 				}
 
 				XmlAttribute preambleCountAttribute = connectRequestElem.Attributes["preambleCount"];
 				if(preambleCountAttribute != null)
 				{
-					xmlNode = preambleCountAttribute;
-					_preambleCount = Convert.ToByte(xmlNode.InnerText);
+					_preambleCount = Convert.ToByte(preambleCountAttribute.InnerText);
 				}
 
 				XmlAttribute primaryMasterAttribute = connectRequestElem.Attributes["primaryMaster"];
 				if(primaryMasterAttribute != null)
 				{
-					xmlNode = primaryMasterAttribute;
-					_primaryMaster = BaseCommXMLConverter.GetBoolean(xmlNode.InnerText);
+					_primaryMaster = BaseCommXMLConverter.GetBoolean(primaryMasterAttribute.InnerText);
 				}
 
 				XmlAttribute longFrameRequiredAttribute = connectRequestElem.Attributes["longFrameRequired"];
 				if(longFrameRequiredAttribute != null)
 				{
-					xmlNode = longFrameRequiredAttribute;
-					_longFrameRequired = BaseCommXMLConverter.GetBoolean(xmlNode.InnerText);
+					_longFrameRequired = BaseCommXMLConverter.GetBoolean(longFrameRequiredAttribute.InnerText);
 				}
 
 				XmlAttribute ipAddressAttribute = connectRequestElem.Attributes["ipAddress"];
 				if(ipAddressAttribute != null)
 				{
-					xmlNode = ipAddressAttribute;
-					_ipAddress =xmlNode.InnerText;
+					_ipAddress = ipAddressAttribute.InnerText;
 				}
 
 				XmlAttribute ipVersionAttribute = connectRequestElem.Attributes["ipVersion"];
 				if(ipVersionAttribute != null)
 				{
-					xmlNode = ipVersionAttribute;
-					_ipVersion = xmlNode.InnerText;
+					_ipVersion = ipVersionAttribute.InnerText;
 				}
 
 				XmlAttribute portAttribute = connectRequestElem.Attributes["port"];
 				if(portAttribute != null)
 				{
-					xmlNode = portAttribute;
-					_port = Convert.ToUInt32(xmlNode.InnerText);
+					_port = Convert.ToUInt32(portAttribute.InnerText);
 				}
 				
 				XmlAttribute networkIdAttribute = connectRequestElem.Attributes["networkID"];
 				if(networkIdAttribute != null)
 				{
-					xmlNode = networkIdAttribute;
-					_networkId = Convert.ToUInt16(xmlNode.InnerText);
+					_networkId = Convert.ToUInt16(networkIdAttribute.InnerText);
 				}
 				
 				XmlAttribute addressingModeAttribute = connectRequestElem.Attributes["addressingMode"];
 				if(addressingModeAttribute != null)
 				{
-					xmlNode = addressingModeAttribute;
 					// Enum.Parse is case-sensitive here and throws on any name outside the four
 					// AddressingMode values.
-					_addressingMode = (AddressingMode)Enum.Parse(typeof(AddressingMode), xmlNode.InnerText);
+					_addressingMode = (AddressingMode)Enum.Parse(typeof(AddressingMode), addressingModeAttribute.InnerText);
 				}
 
 				// A LongAddress element marks the long address as used even if all five bytes are
@@ -358,36 +344,31 @@ namespace ZenbeFen.Communication.Hart
 					XmlAttribute longAddressByte1Attribute = connectRequestElem.Attributes["longAddressByte1"];
 					if(longAddressByte1Attribute != null)
 					{
-						xmlNode = longAddressByte1Attribute;
-						_manufacturerId = Convert.ToByte(xmlNode.InnerText);
+						_manufacturerId = Convert.ToByte(longAddressByte1Attribute.InnerText);
 					}
 
 					XmlAttribute longAddressByte2Attribute = connectRequestElem.Attributes["longAddressByte2"];
 					if(longAddressByte2Attribute != null)
 					{
-						xmlNode = longAddressByte2Attribute;
-						_deviceTypeId = Convert.ToByte(xmlNode.InnerText);
+						_deviceTypeId = Convert.ToByte(longAddressByte2Attribute.InnerText);
 					}
 
 					XmlAttribute longAddressByte3Attribute = connectRequestElem.Attributes["longAddressByte3"];
 					if(longAddressByte3Attribute != null)
 					{
-						xmlNode = longAddressByte3Attribute;
-						_longAddress1 = Convert.ToByte(xmlNode.InnerText);
+						_longAddress1 = Convert.ToByte(longAddressByte3Attribute.InnerText);
 					}
 
 					XmlAttribute longAddressByte4Attribute = connectRequestElem.Attributes["longAddressByte4"];
 					if(longAddressByte4Attribute != null)
 					{
-						xmlNode = longAddressByte4Attribute;
-						_longAddress2 = Convert.ToByte(xmlNode.InnerText);
+						_longAddress2 = Convert.ToByte(longAddressByte4Attribute.InnerText);
 					}
 
 					XmlAttribute longAddressByte5Attribute = connectRequestElem.Attributes["longAddressByte5"];
 					if(longAddressByte5Attribute != null)
 					{
-						xmlNode = longAddressByte5Attribute;
-						_longAddress3 = Convert.ToByte(xmlNode.InnerText);
+						_longAddress3 = Convert.ToByte(longAddressByte5Attribute.InnerText);
 					}
 
 					// Without a LongAddress element the long address counts as used only if some
