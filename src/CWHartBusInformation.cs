@@ -25,7 +25,7 @@ namespace ZenbeFen.Communication.Hart
 
 		public CWHartBusInformation() : base(){}
 
-		#region protected MACHINE
+		#region public methods
 
 		public override void AddProtocolNamespaces(XmlElement xmlFDTRootElement)
 		{
@@ -105,6 +105,6 @@ namespace ZenbeFen.Communication.Hart
 
 			return(strVarMapping);
 		}
-		#endregion // MACHINE
+		#endregion // public methods
 	}
 }

@@ -27,7 +27,7 @@ namespace ZenbeFen.BaseDefinitions
 			_xmlDocument.LoadXml(strXml);
 		}
 
-		#region public MACHINE
+		#region public members
 
 		/// <summary>
 		/// The slaveAddress of the first SlaveAddress element, null where there is none.
@@ -76,9 +76,9 @@ namespace ZenbeFen.BaseDefinitions
 			}
 			xmlParameter.SetAttribute(cstrAttributeValue, strValue);
 		}
-		#endregion // MACHINE
+		#endregion // public members
 
-		#region private MACHINE
+		#region private methods
 
 		private XmlElement GetFirstElement(string strElementName)
 		{
@@ -95,6 +95,6 @@ namespace ZenbeFen.BaseDefinitions
 			}
 			return(null);
 		}
-		#endregion // MACHINE
+		#endregion // private methods
 	}
 }
